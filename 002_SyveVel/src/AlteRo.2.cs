@@ -742,7 +742,10 @@ namespace SyveVel
 
 		private void btnGrantAccess_Click(object sender, System.EventArgs e)
 		{
-			// The button stays enabled while the access check fails, so the user can retry.
+			// The chosen file is checked anew. The button stays enabled while the access check
+			// fails, so the user can retry.
+			ThreadHelper.ThreadHelper.sharedSettings.QBWPath = txtQBWFile.Text;
+			ThreadHelper.ThreadHelper.sharedSettings.HasQBAccess = false;
 			btnGrantAccess.Enabled = !CheckQBAccess(true);
 			SetSyncPanelVisible();
 		}

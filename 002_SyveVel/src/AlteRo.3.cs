@@ -561,13 +561,13 @@ namespace SyveVel
 
         /// <summary>
         /// Writes one compared value to one side only, chosen by the button's direction. For
-        /// GoldMine to QuickBooks it writes the contact record by RECID. For the other direction it
+        /// QuickBooks to GoldMine it writes the contact record by RECID. For the other direction it
         /// edits the customer or vendor by ListID and EditSequence. Whatever the outcome, the
         /// control is reset afterwards.
         /// </summary>
         private void SyncSingleValue(CompareFieldButtonEventArgs e, string sGMField, string sQBField, CompareFieldControl cmp)
         {
-            if (e.direction == Direction.GMtoQB)
+            if (e.direction == Direction.QBToGM)
             {
                 // The dictionary holds only RECID and the one field, so no other contact field is
                 // part of this write. The left value is updated only when the write reports
@@ -580,7 +580,7 @@ namespace SyveVel
                     GoldMineCalls.RecObjRefresh();
                 }
             }
-            else if (e.direction == Direction.QBtoGM)
+            else if (e.direction == Direction.GMToQB)
             {
                 HybridDictionary BizData = new HybridDictionary();
                 BizData.Add("LISTID", e.QBListID);
@@ -596,7 +596,7 @@ namespace SyveVel
                 {
                     sErrorString = string.Empty;
                     sEditSeq = string.Empty;
-                    if (QBConnection.QBConnection.EditCustomer(BizData, sEditSeq, sErrorString))
+                    if (QBConnection.QBConnection.EditCustomer(BizData, ref sEditSeq, ref sErrorString))
                     {
                         // Every compare control gets the same sequence because they all point at
                         // the same QuickBooks record. A control left with an older EditSequence
@@ -613,7 +613,7 @@ namespace SyveVel
                 {
                     sEditSeq = string.Empty;
                     sErrorString = string.Empty;
-                    if (QBConnection.QBConnection.EditVendor(BizData, sEditSeq, sErrorString))
+                    if (QBConnection.QBConnection.EditVendor(BizData, ref sEditSeq, ref sErrorString))
                     {
                         setEditSequenceInControls(sEditSeq);
                         cmp.RightValue = e.sText;

@@ -85,7 +85,7 @@ namespace SyveVel
                     hdItem.Add("FAX", lblGMFax.Text);
 
                     string sErr = string.Empty;
-                    if (QBConnection.QBConnection.AddCustomer(hdItem, sErr))
+                    if (QBConnection.QBConnection.AddCustomer(hdItem, ref sErr))
                     {
                         // This relies on AddCustomer having put LISTID into hdItem. A missing key
                         // yields null, and ToString then throws.
@@ -154,7 +154,7 @@ namespace SyveVel
                     hdItem.Add("FAX", lblGMFax.Text);
 
                     string sErr = string.Empty;
-                    if (QBConnection.QBConnection.AddVendor(hdItem, sErr))
+                    if (QBConnection.QBConnection.AddVendor(hdItem, ref sErr))
                     {
                         sNewID = hdItem["LISTID"].ToString();
                         GoldMineCalls.writeQBContactLinkToEnvironmentTable(sCurGMRecID, sNewID, false);
@@ -236,8 +236,8 @@ namespace SyveVel
             // Next open up InprocServer32
             RegistryKey inprocSvr32 = k.OpenSubKey("InprocServer32", true);
 
-            // And delete the CodeBase key, again not throwing if missing
-            k.DeleteSubKey("CodeBase", false);
+            // And delete the CodeBase value, again not throwing if missing
+            inprocSvr32.DeleteValue("CodeBase", false);
 
             // Finally close the main key
             k.Close();
@@ -260,7 +260,7 @@ namespace SyveVel
             string sSQLRecid = GoldMineCalls.GetMacro(gmUI, "Contact1->Recid");
             // This releases the COM object at once instead of waiting for finalization. gmUI must
             // not be used after this point.
-            Marshal.FinalReleaseComObject(gmUI);
+            if (Marshal.IsComObject(gmUI)) Marshal.FinalReleaseComObject(gmUI);
             gmUI = null;
 
             GoldMineCalls.deleteParentRecFromEnvironment(sSQLRecid, true, true);
@@ -300,7 +300,6 @@ namespace SyveVel
         {
 
         }
-        private delegate void MassSync();
         private void btnSyncAllTrans_Click(object sender, EventArgs e)
         {
             // The button is hidden so a second sync can't start while one runs. BeginInvoke runs

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using CompareField;
 using GMConnection;
-using Interop.GoldMine;
 using QBConnection;
 using ThreadHelper;
 using System.Collections.Generic;

@@ -130,9 +130,7 @@ namespace SyveVel
                                     double gstVal = 0;
                                     double pstVal = 0;
                                     nC = nInv.SelectSingleNode(@"Tax1Total"); if (nC != null) gstVal = Convert.ToDouble(nC.InnerText);
-                                    // nC is cleared before it is tested, so pstVal always stays 0
-                                    // and only Tax1Total reaches sSalesTax.
-                                    nC = nInv.SelectSingleNode(@"Tax2Total"); nC = null; if (nC != null) pstVal = Convert.ToDouble(nC.InnerText);
+                                    nC = nInv.SelectSingleNode(@"Tax2Total"); if (nC != null) pstVal = Convert.ToDouble(nC.InnerText);
                                     nC = null;
                                     sSalesTax = string.Format("{0:0.00}", (pstVal + gstVal));
                                 }
@@ -269,9 +267,7 @@ namespace SyveVel
                                     double gstVal = 0;
                                     double pstVal = 0;
                                     nC = nInv.SelectSingleNode(@"Tax1Total"); if (nC != null) gstVal = Convert.ToDouble(nC.InnerText);
-                                    // As with invoices, nC is cleared before the test, so
-                                    // Tax2Total is never added.
-                                    nC = nInv.SelectSingleNode(@"Tax2Total"); nC = null; if (nC != null) pstVal = Convert.ToDouble(nC.InnerText);
+                                    nC = nInv.SelectSingleNode(@"Tax2Total"); if (nC != null) pstVal = Convert.ToDouble(nC.InnerText);
                                     nC = null;
                                     sSalesTax = string.Format("{0:0.00}", (pstVal + gstVal));
                                 }
@@ -395,7 +391,7 @@ namespace SyveVel
                                     double gstVal = 0;
                                     double pstVal = 0;
                                     nC = nInv.SelectSingleNode(@"Tax1Total"); if (nC != null) gstVal = Convert.ToDouble(nC.InnerText);
-                                    nC = nInv.SelectSingleNode(@"Tax2Total"); nC = null; if (nC != null) pstVal = Convert.ToDouble(nC.InnerText);
+                                    nC = nInv.SelectSingleNode(@"Tax2Total"); if (nC != null) pstVal = Convert.ToDouble(nC.InnerText);
                                     nC = null;
                                     sSalesTax = string.Format("{0:0.00}", (pstVal + gstVal));
                                 }

@@ -21,7 +21,6 @@ using ThreadHelper;
 
 namespace SyveVel
 {
-	public delegate void ChangedTab(int iPage);
 	public partial class AlteRo : System.Windows.Forms.UserControl
 	{
 		#region QBStuff
@@ -444,6 +443,24 @@ namespace SyveVel
 		{
 			destructGMObjects();
 		}
+
+		private void initGMObjects()
+		{
+			GMRec = new GoldMine.RecObj();
+			GMRec.RecordObjectHasChanged += GMRec_RecordObjectHasChanged;
+			GMSys = new GoldMine.GMSystemEvents();
+			GMSys.GoldMineShutDown += GMSys_GoldMineShutDown;
+		}
+
+		private void destructGMObjects()
+		{
+			if (GMRec != null)
+				GMRec.RecordObjectHasChanged -= GMRec_RecordObjectHasChanged;
+			if (GMSys != null)
+				GMSys.GoldMineShutDown -= GMSys_GoldMineShutDown;
+			GMRec = null;
+			GMSys = null;
+		}
 		
 		/// <summary>
 		/// Each record change starts a new thread to compare the record, without waiting for or
@@ -751,9 +768,7 @@ namespace SyveVel
 				{
 					string sAccess = string.Empty;
 					string sFailedReason = string.Empty;
-					// sFailedReason is passed by value, so the message box shows the empty string
-					// set above, not a reason from the call.
-					if (!QBConnection.QBConnection.EditCustomer(dictToQB, sAccess, sFailedReason))
+					if (!QBConnection.QBConnection.EditCustomer(dictToQB, ref sAccess, ref sFailedReason))
 					{
 						GoldMineCalls.GMMsgBox(sFailedReason, MessageBoxButtons.OK);
 					}
@@ -762,7 +777,7 @@ namespace SyveVel
 				{
 					string sAccess = string.Empty;
 					string sFailedReason = string.Empty;
-					if (!QBConnection.QBConnection.EditVendor(dictToQB, sAccess, sFailedReason))
+					if (!QBConnection.QBConnection.EditVendor(dictToQB, ref sAccess, ref sFailedReason))
 					{
 						GoldMineCalls.GMMsgBox(sFailedReason, MessageBoxButtons.OK);
 					}
@@ -771,7 +786,7 @@ namespace SyveVel
 			if (dictToGM.Count > 0)
 			{
 				// The GoldMine write is keyed by the record ID held on the contact compare field.
-				dictToGM.Add("RecID", this.cmpContact.GMC1RecID);
+				dictToGM.Add("RECID", this.cmpContact.GMC1RecID);
 				GoldMineCalls.WriteContact(dictToGM);
 			}
 

@@ -1484,7 +1484,7 @@ namespace QBConnection
                     // Still set only when no exception nulled it in the catch above.
                     if (SessionManager != null)
                     {
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(SessionManager);
+                        if (Marshal.IsComObject(SessionManager)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(SessionManager);
                         SessionManager = null;
                     }
                 }
@@ -1528,7 +1528,7 @@ namespace QBConnection
         /// skipped. On success the new ListID is added to dict under "LISTID". HybridDictionary.Add
         /// throws if that exact key is already present.
         /// </summary>
-        public static bool AddCustomer(HybridDictionary dict, string sMessage)
+        public static bool AddCustomer(HybridDictionary dict, ref string sMessage)
         {
             bool bReturn = false;
 
@@ -1629,7 +1629,7 @@ namespace QBConnection
             {
                 ICustomerRet sRet = (ICustomerRet)responseMsgSet.ResponseList.GetAt(0).Detail;
                 dict.Add("LISTID", sRet.ListID.GetValue());
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(sRet);
+                if (Marshal.IsComObject(sRet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(sRet);
                 sRet = null;
             }
             else
@@ -1638,17 +1638,17 @@ namespace QBConnection
             }
             if (requestMsgSet != null)
             {
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(requestMsgSet);
+                if (Marshal.IsComObject(requestMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(requestMsgSet);
                 requestMsgSet = null;
             }
             if (responseMsgSet != null)
             {
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
+                if (Marshal.IsComObject(responseMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
                 requestMsgSet = null;
             }
             if (custAdd != null)
             {
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(custAdd);
+                if (Marshal.IsComObject(custAdd)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(custAdd);
                 custAdd = null;
             }
             if (bCloseSession)
@@ -1666,7 +1666,7 @@ namespace QBConnection
         /// dict has to supply LISTID and EDITSEQUENCE for the modify request. Empty values are not
         /// skipped here: SetQBFieldVal sends them as empty, which clears that field on the record.
         /// </summary>
-        public static bool EditCustomer(HybridDictionary dict, string sNewEditSeq, string sMessage)
+        public static bool EditCustomer(HybridDictionary dict, ref string sNewEditSeq, ref string sMessage)
         {
             bool bReturn = true;
 
@@ -1829,7 +1829,7 @@ namespace QBConnection
         /// <summary>
         /// Vendor counterpart of AddCustomer: same key rules, and braces in the generated Name.
         /// </summary>
-        public static bool AddVendor(HybridDictionary dict, string sMessage)
+        public static bool AddVendor(HybridDictionary dict, ref string sMessage)
         {
             bool bReturn = false;
             bool bCloseSession = false;
@@ -1942,7 +1942,7 @@ namespace QBConnection
         /// Vendor counterpart of EditCustomer. LISTID and EDITSEQUENCE are required, and empty
         /// values clear fields.
         /// </summary>
-        public static bool EditVendor(HybridDictionary dict, string sNewEditSeq, string sMessage)
+        public static bool EditVendor(HybridDictionary dict, ref string sNewEditSeq, ref string sMessage)
         {
             bool bReturn = true;
 
