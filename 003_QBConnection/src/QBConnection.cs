@@ -706,7 +706,7 @@ namespace QBConnection
                             bReturn = true;
                             // Released only after ToXMLString has copied the response into the
                             // document.
-                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
+                            if (Marshal.IsComObject(responseMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
                         }
                     }
                 }
@@ -782,7 +782,7 @@ namespace QBConnection
                         {
                             docVend.LoadXml(responseMsgSet.ToXMLString());
                             bReturn = true;
-                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
+                            if (Marshal.IsComObject(responseMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
                         }
                     }
                 }

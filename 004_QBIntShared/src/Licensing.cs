@@ -272,7 +272,15 @@ namespace QBIntShared
             doc.XmlResolver = null;
             doc.LoadXml(FileToString(xmlFile));
             RSA key = RSA.Create();
-            key.FromXmlString(Resources.publicKey);
+            try
+            {
+                key.FromXmlString(Resources.publicKey);
+            }
+            catch (FormatException)
+            {
+                // A key that can't be read verifies nothing.
+                return false;
+            }
             return VerifyXmlDocument(key, doc);
         }
         #endregion

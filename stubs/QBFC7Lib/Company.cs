@@ -173,7 +173,7 @@ namespace QBFC7Lib
             {
                 if (ids.Count > 0 && !ids.Contains(Text(rec, "ListID")))
                     continue;
-                if (names.Count > 0 && !names.Any(n => string.Equals(n, Text(rec, "FullName"), StringComparison.OrdinalIgnoreCase)))
+                if (names.Count > 0 && !names.Any(n => string.Equals(n, Text(rec, "FullName") ?? Text(rec, "Name"), StringComparison.OrdinalIgnoreCase)))
                     continue;
                 XmlElement ret = (XmlElement)rec.CloneNode(true);
                 if (include.Count > 0)

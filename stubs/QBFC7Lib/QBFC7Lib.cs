@@ -151,9 +151,14 @@ namespace QBFC7Lib
         public int GetMaxLength() { int n; return MaxLengths.TryGetValue(ElementName, out n) ? n : 4095; }
         public void Add(object v) { values.Add(Text(v)); }
 
-        public void WriteTo(XmlElement parent)
+        private bool HasContent => value != null || values.Count > 0 || children.Any(c => c.HasContent);
+
+        /// <summary>Writes the element; one that nothing was set in is left out unless forced.</summary>
+        public void WriteTo(XmlElement parent, bool force = false)
         {
             XmlDocument doc = parent.OwnerDocument;
+            if (!force && !HasContent)
+                return;
             if (ElementName.StartsWith("OR"))
             {
                 children.ForEach(c => c.WriteTo(parent));
@@ -288,12 +293,12 @@ namespace QBFC7Lib
             int id = 0;
             foreach (QBNode rq in requests)
             {
-                rq.WriteTo(msgs);
+                rq.WriteTo(msgs, true);
                 XmlElement e = (XmlElement)msgs.LastChild;
                 e.SetAttribute("requestID", (++id).ToString());
                 QBNode inner;
                 if (wrapped.TryGetValue(rq, out inner))
-                    inner.WriteTo(e);
+                    inner.WriteTo(e, true);
             }
             return doc;
         }
