@@ -25,6 +25,9 @@ public class TestData : IDisposable
     {
         Directory.CreateDirectory(Dir);
         Environment.SetEnvironmentVariable("GOLDMINE_DATA", GMFile);
+        // The settings of a fresh install.
+        object settings = typeof(QBIntShared.SharedSettings).Assembly.GetType("QBIntShared.Properties.Settings").GetProperty("Default").GetValue(null);
+        settings.GetType().GetMethod("Reset").Invoke(settings, null);
         Registry.ClassesRoot.CreateSubKey(@"QBFC7.QBSessionManager\CLSID").SetValue("", "{1E5C4E6E-0000-0000-0000-QBFC7}");
         ThreadHelper.ThreadHelper.sharedSettings.QBWPath = QBFile;
         ThreadHelper.ThreadHelper.sharedSettings.HasQBAccess = true;
