@@ -195,6 +195,8 @@ public class PluginTests
             p.Click("chkSOHist");
             p.Get<ComboBox>("cmbSOsTo").SelectedIndex = 0;
             p.Click("chkLaunchQBUI");
+            p.Click("chkShowToolTips");
+            p.Click("chkClearTxnsOnSync");
             p.Get<TextBox>("txtVendorAutoValue").Text = "Supplier";
             ComboBox balance = p.Get<ComboBox>("cmbBalance");
             balance.SelectedItem = "Balance (CONTACT2.UBALANCE)";
@@ -202,6 +204,9 @@ public class PluginTests
             Assert.True(Settings.sharedSettings.SyncSalesOrders);
             Assert.Equal(0, Settings.sharedSettings.SyncSalesOrdersAs);
             Assert.True(Settings.sharedSettings.LaunchQBUI);
+            Assert.True(Settings.sharedSettings.ShowToolTips);
+            Assert.True(p.Get<CompareFieldControl>("cmpCity").ShowToolTips);
+            Assert.True(Settings.sharedSettings.ClearAllonTxnSync);
             Assert.Equal("Supplier", Settings.sharedSettings.VendorMapValues);
             Assert.Equal("UBALANCE", Settings.sharedSettings.BalanceField);
             string[] offered = p.Get<ComboBox>("cmbAgingCurrent").Items.Cast<string>().ToArray();

@@ -45,13 +45,16 @@ namespace QBFC7Lib
         public static List<string> Versions(string path)
         {
             lock (fileLock)
-            {
-                List<string> versions = CommonVersions.ToList();
-                string country = Country(Load(path));
-                if (country == "CA" || country == "UK")
-                    versions.Add(country + "2.0");
-                return versions;
-            }
+                return Versions(Load(path));
+        }
+
+        /// <summary>The qbXML versions the company's edition takes: with CA2.0 or UK2.0 outside the US.</summary>
+        private static List<string> Versions(XmlDocument company)
+        {
+            List<string> versions = CommonVersions.ToList();
+            if (Country(company) == "CA" || Country(company) == "UK")
+                versions.Add(Country(company) + "2.0");
+            return versions;
         }
 
         public static XmlDocument Answer(string path, XmlDocument request)
@@ -149,10 +152,7 @@ namespace QBFC7Lib
             Append(ret, "MajorVersion", "17");
             Append(ret, "MinorVersion", "0");
             Append(ret, "Country", Country(company));
-            List<string> versions = CommonVersions.ToList();
-            if (Country(company) == "CA" || Country(company) == "UK")
-                versions.Add(Country(company) + "2.0");
-            versions.ForEach(v => Append(ret, "SupportedQBXMLVersion", v));
+            Versions(company).ForEach(v => Append(ret, "SupportedQBXMLVersion", v));
             return ret;
         }
 
