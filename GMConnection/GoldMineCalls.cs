@@ -90,10 +90,7 @@ namespace GMConnection
         /// <summary>Writes every key but RECID to the contact whose RECID the dictionary holds.</summary>
         public static bool WriteContact(HybridDictionary dict)
         {
-            string sRecID = null;
-            foreach (string key in dict.Keys)
-                if (key.Equals("RECID", StringComparison.OrdinalIgnoreCase))
-                    sRecID = Convert.ToString(dict[key]);
+            string sRecID = Convert.ToString(dict["RECID"]);
             Dictionary<string, string> contact1 = string.IsNullOrEmpty(sRecID) ? null : Data.Select("CONTACT1", "RECID", sRecID).FirstOrDefault();
             if (contact1 == null)
                 return false;
@@ -103,7 +100,7 @@ namespace GMConnection
             foreach (System.Collections.DictionaryEntry entry in dict)
             {
                 string sKey = entry.Key.ToString();
-                if (sKey.Equals("RECID", StringComparison.OrdinalIgnoreCase))
+                if (sKey == "RECID")
                     continue;
                 GMField fld = fields.FirstOrDefault(f => (f.sDB == "CONTACT1" || f.sDB == "CONTACT2") && f.sName.Equals(sKey, StringComparison.OrdinalIgnoreCase));
                 if (fld == null)

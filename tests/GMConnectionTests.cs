@@ -28,7 +28,7 @@ public class GMConnectionTests
     {
         using (TestData data = new TestData())
         {
-            Assert.True(GoldMineCalls.WriteContact(new HybridDictionary { { "RecID", "R2" }, { "city", "Toledo" }, { "UBALANCE", "12.00" } }));
+            Assert.True(GoldMineCalls.WriteContact(new HybridDictionary { { "RECID", "R2" }, { "city", "Toledo" }, { "UBALANCE", "12.00" } }));
             HybridDictionary contact = GoldMineCalls.ReadContact("A2");
             Assert.Equal("Toledo", contact["CITY"]);
             Assert.Equal("12.00", contact["UBALANCE"]);

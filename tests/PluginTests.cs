@@ -179,10 +179,17 @@ public class PluginTests
             Assert.False(p.Get<Button>("btnGrantAccess").Enabled);
             p.Get<TextBox>("txtQBWFile").Text = data.QBFile;
             Assert.True(p.Get<Button>("btnGrantAccess").Enabled);
-            p.Click("btnGrantAccess");
+            Assert.Null(Plugin.AnswerMessageBox(() => p.Click("btnGrantAccess")));
             Assert.True(Settings.sharedSettings.HasQBAccess);
             Assert.False(p.Get<Button>("btnGrantAccess").Enabled);
             Assert.True(p.Get<TabControl>("tabPrimary").TabPages.Contains(p.Get<TabPage>("tabPageCompare")));
+
+            // Once access is granted, a newly chosen file is granted anew.
+            string canadian = data.Dir + "/Canada.QBW";
+            File.WriteAllText(canadian, File.ReadAllText(data.QBFile).Replace("Country=\"US\"", "Country=\"CA\""));
+            p.Get<TextBox>("txtQBWFile").Text = canadian;
+            Assert.Null(Plugin.AnswerMessageBox(() => p.Click("btnGrantAccess")));
+            Assert.True(QBConnection.QBConnection.gbIsCanadian);
         }
     }
 
