@@ -57,10 +57,12 @@ namespace GMConnection
             return MessageBox.Show(sText, "GoldMine", buttons);
         }
 
+        private static readonly RecObj recObj = new RecObj();
+
         /// <summary>Has GoldMine raise RecordObjectHasChanged again for the current record.</summary>
         public static void RecObjRefresh()
         {
-            new RecObj().Refresh();
+            recObj.Refresh();
         }
 
         private static HybridDictionary ToHybrid(Dictionary<string, string> contact1, Dictionary<string, string> contact2)
