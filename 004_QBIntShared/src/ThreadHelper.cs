@@ -15,11 +15,8 @@ namespace ThreadHelper
 
         private static readonly object logLock = new object();
 
-        /// <summary>
-        /// The log file, in the temporary folder unless the QBINT_LOG environment variable names
-        /// another.
-        /// </summary>
-        public static string LogFilePath = Environment.GetEnvironmentVariable("QBINT_LOG") ?? Path.Combine(Path.GetTempPath(), "QBIntegration.log");
+        /// <summary>The log file, in the temporary folder.</summary>
+        public static string LogFilePath = Path.Combine(Path.GetTempPath(), "QBIntegration.log");
 
         /// <summary>
         /// The default value of the key named by its full path (hive included), or defaultValue

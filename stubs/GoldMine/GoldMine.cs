@@ -181,13 +181,13 @@ namespace GoldMine
 
         public static bool IsMaster => Use(false, doc => doc.DocumentElement.GetAttribute("Master") == "true");
 
-        public static string CurrentAccountNo => Use(false, doc => doc.DocumentElement.GetAttribute("CurrentAccountNo"));
+        private static string CurrentAccountNo => Use(false, doc => doc.DocumentElement.GetAttribute("CurrentAccountNo"));
 
         /// <summary>
         /// &amp;AccountNo, Contact1->FIELD of the current record, and &amp;SysInfo (user and
         /// license as XML); anything else is empty.
         /// </summary>
-        public static string Evaluate(string expression)
+        internal static string Evaluate(string expression)
         {
             return Use(false, doc =>
             {

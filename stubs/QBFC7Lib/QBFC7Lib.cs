@@ -123,7 +123,7 @@ namespace QBFC7Lib
             this.value = value;
         }
 
-        private QBNode Child(string name)
+        internal QBNode Child(string name)
         {
             QBNode child = children.FirstOrDefault(c => c.ElementName == name);
             if (child == null)
@@ -272,16 +272,8 @@ namespace QBFC7Lib
         public IVendorAdd AppendVendorAddRq() => AppendWrapped("VendorAdd");
         public IVendorMod AppendVendorModRq() => AppendWrapped("VendorMod");
 
-        private QBNode AppendWrapped(string body)
-        {
-            QBNode rq = new QBNode(body + "Rq");
-            QBNode inner = new QBNode(body);
-            requests.Add(rq);
-            wrapped[rq] = inner;
-            return inner;
-        }
-
-        private readonly Dictionary<QBNode, QBNode> wrapped = new Dictionary<QBNode, QBNode>();
+        // An add or modify request wraps its fields in one element, as <CustomerAdd>.
+        private QBNode AppendWrapped(string body) => Append(body + "Rq").Child(body);
 
         /// <summary>The request set as a qbXML document.</summary>
         public XmlDocument ToXml()
@@ -294,11 +286,7 @@ namespace QBFC7Lib
             foreach (QBNode rq in requests)
             {
                 rq.WriteTo(msgs, true);
-                XmlElement e = (XmlElement)msgs.LastChild;
-                e.SetAttribute("requestID", (++id).ToString());
-                QBNode inner;
-                if (wrapped.TryGetValue(rq, out inner))
-                    inner.WriteTo(e, true);
+                ((XmlElement)msgs.LastChild).SetAttribute("requestID", (++id).ToString());
             }
             return doc;
         }
@@ -409,8 +397,7 @@ namespace QBFC7Lib
         private bool connected;
         private string sessionFile;
 
-        public bool IsReadOnly { get; private set; }
-        public void PutIsReadOnly(bool value) { IsReadOnly = value; }
+        public void PutIsReadOnly(bool value) { }
         public void PutUnattendedModePref(ENUnattendedModePrefType value) { }
         public void PutPersonalDataPref(ENPersonalDataPrefType value) { }
         public IQBAuthPreferences QBAuthPreferences => this;
