@@ -52,6 +52,19 @@ public class CompareFieldControlTests : IDisposable
     }
 
     [Fact]
+    public void ADoubleClickNeedsTheSameArrowAndAFailedSendIsShown()
+    {
+        Click("bDirectionLeft");
+        Click("bDirectionRight", true);
+        Assert.Null(doubleClicked);
+        Assert.Equal(Direction.GMToQB, clicked.direction);
+
+        cmp.ButtonDoubleClick += (s, e) => throw new InvalidOperationException("QuickBooks refused the edit");
+        string shown = Plugin.AnswerMessageBox(() => Click("bDirectionRight", true));
+        Assert.Contains("QuickBooks refused the edit", shown);
+    }
+
+    [Fact]
     public void ResetRestoresTheAssignedValues()
     {
         Click("bDirectionLeft");

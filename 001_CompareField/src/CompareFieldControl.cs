@@ -206,20 +206,22 @@ namespace CompareField
         {
             try
             {
-                // With no subscriber the delegate is null. The call throws, and the catch absorbs
-                // that and any handler exception.
-                m_bClick(this, e);
+                // With no subscriber the delegate is null and nothing is called. A handler's
+                // failure is shown, so the user does not take the click as done.
+                if (m_bClick != null)
+                    m_bClick(this, e);
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 
         protected virtual void OnButtonDoubleClick(CompareFieldButtonEventArgs e)
         {
             try
             {
-                m_bDblClick(this, e);
+                if (m_bDblClick != null)
+                    m_bDblClick(this, e);
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
         #endregion
 
@@ -252,9 +254,9 @@ namespace CompareField
             // Double-click detection is manual. It measures the milliseconds since the last arrow
             // click against the system double-click time. For example, with a 500 ms setting, a
             // second click 300 ms later takes the else branch. clickTime is shared by both arrows,
-            // so a left click followed quickly by a right click counts as a double click on the
-            // right.
-            if (((TimeSpan)d.Subtract(clickTime)).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime)
+            // so the second click counts only on the arrow that took the first: a left click
+            // followed quickly by a right click is a single click on the right.
+            if (((TimeSpan)d.Subtract(clickTime)).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime || direction != Direction.Left)
             {
 
                 // The right text is copied in only while the left box still holds one of the
@@ -402,7 +404,7 @@ namespace CompareField
 
 
 
-            if (((TimeSpan)d.Subtract(clickTime)).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime)
+            if (((TimeSpan)d.Subtract(clickTime)).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime || direction != Direction.Right)
             {
                 // Mirrors the left arrow. The left text is copied in only while the right box
                 // still holds an original value, so a typed value survives.
