@@ -21,6 +21,12 @@ public class QBConnectionTests
             Assert.True(ThreadHelper.ThreadHelper.sharedSettings.HasQBAccess);
             Assert.Equal(data.QBFile, ThreadHelper.ThreadHelper.sharedSettings.QBWPath);
 
+            // A grant while the shared session is open leaves that session open.
+            Assert.True(QB.OpenQBSession());
+            Assert.True(QB.GrantAccess(data.QBFile, ref msg, false));
+            Assert.True(QB.bHasActiveSession);
+            QB.CloseQBSession();
+
             Assert.False(QB.GrantAccess(data.Dir + "/missing.qbw", ref msg, false));
             Assert.Equal("The QuickBooks company file doesn't appear to exist.", msg);
             Assert.False(ThreadHelper.ThreadHelper.sharedSettings.HasQBAccess);
@@ -45,6 +51,29 @@ public class QBConnectionTests
             Assert.False(QB.bHasActiveSession);
             Assert.Equal(0, QB.OpenCount);
             Assert.Null(QB.CreateMsgSetRequest());
+        }
+    }
+
+    [Fact]
+    public void AFailedRequestStillClosesOrGivesBackTheSession()
+    {
+        using (TestData data = new TestData())
+        {
+            string seq = string.Empty, msg = string.Empty;
+            XmlDocument doc = Doc();
+            ThreadHelper.ThreadHelper.sharedSettings.QBWPath = data.Dir + "/moved.qbw";
+            Assert.False(QB.GetACustomer(ref doc, "C1", true));
+            Assert.Null(QB.gQBSessionManager);
+            Assert.False(QB.AddCustomer(new HybridDictionary { { "COMPANYNAME", "Bolt Ltd" } }, ref msg));
+            Assert.NotEmpty(msg);
+            Assert.Null(QB.gQBSessionManager);
+
+            ThreadHelper.ThreadHelper.sharedSettings.QBWPath = data.QBFile;
+            Assert.True(QB.OpenQBSession());
+            System.IO.File.Move(data.QBFile, data.QBFile + ".moved");
+            Assert.False(QB.GetACustomer(ref doc, "C1", true));
+            Assert.False(QB.EditVendor(new HybridDictionary { { "LISTID", "V1" }, { "EDITSEQUENCE", "20" } }, ref seq, ref msg));
+            Assert.Equal(1, QB.OpenCount);
         }
     }
 

@@ -315,6 +315,10 @@ namespace QBConnection
             if (gQBSessionManager == null || bHasActiveSession == false)
             {
                 WriteInfoToLog("Creating New Session Manager Instance");
+                // A manager left without an active session is closed and released before it is
+                // replaced.
+                if (gQBSessionManager != null)
+                    CloseQBSession();
                 try
                 {
                     gQBSessionManager = new QBSessionManagerClass();
@@ -383,6 +387,9 @@ namespace QBConnection
                             catch(Exception ex)
                             {
                                 WriteInfoToLog("BeginSession error - " + ex.ToString());
+                                // The connection opened above is closed again, so a retry does not
+                                // leave it open.
+                                gQBSessionManager.CloseConnection();
                             }
                         }
                         catch(Exception ex)
@@ -904,9 +911,9 @@ namespace QBConnection
         public static bool GetACustomer(ref XmlDocument docCust, string sListName, bool isKey)
         {
             bool bReturn = false;
+            bool bCloseSession = false;
             try
             {
-                bool bCloseSession = false;
                 if (gQBSessionManager == null || bHasActiveSession == false)
                 {
                     OpenQBSession();
@@ -990,6 +997,9 @@ namespace QBConnection
             catch (Exception ex)
             {
                 WriteErrorToLog(ex.ToString());
+                // A request that fails still closes the session opened above, or gives back the
+                // count.
+                if (bCloseSession) CloseQBSession(); else OpenCount--;
             }
 
             return bReturn;
@@ -998,9 +1008,9 @@ namespace QBConnection
         public static bool GetACustomerBalance(ref XmlDocument docCust, string sListName, bool isKey)
         {
             bool bReturn = false;
+            bool bCloseSession = false;
             try
             {
-                bool bCloseSession = false;
                 if (gQBSessionManager == null || bHasActiveSession == false)
                 {
                     OpenQBSession();
@@ -1080,6 +1090,7 @@ namespace QBConnection
             catch (Exception ex)
             {
                 WriteErrorToLog(ex.ToString());
+                if (bCloseSession) CloseQBSession(); else OpenCount--;
             }
 
             return bReturn;
@@ -1093,9 +1104,9 @@ namespace QBConnection
         public static bool GetAllCustomers(ref XmlDocument docCusts, bool bAnd)
         {
             bool bReturn = false;
+            bool bCloseSession = false;
             try
             {
-                bool bCloseSession = false;
                 if (gQBSessionManager == null || bHasActiveSession == false)
                 {
                     OpenQBSession();
@@ -1188,6 +1199,7 @@ namespace QBConnection
             catch (Exception ex)
             {
                 WriteErrorToLog(ex.ToString());
+                if (bCloseSession) CloseQBSession(); else OpenCount--;
             }
 
             return bReturn;
@@ -1200,9 +1212,9 @@ namespace QBConnection
         public static bool GetAllPurchaseOrdersForVendor(ref XmlDocument doc, string sListID)
         {
             bool bReturn = false;
+            bool bCloseSession = false;
             try
             {
-                bool bCloseSession = false;
                 if (gQBSessionManager == null || bHasActiveSession == false)
                 {
                     OpenQBSession();
@@ -1233,6 +1245,7 @@ namespace QBConnection
             catch (Exception ex)
             {
                 WriteErrorToLog(ex.ToString());
+                if (bCloseSession) CloseQBSession(); else OpenCount--;
             }
             return bReturn;
         }
@@ -1249,9 +1262,9 @@ namespace QBConnection
             bool bReturn = false;
             if (bInvoices || bSalesReceipts || bSalesOrders || bEstimates || bARData)
             {
+                bool bCloseSession = false;
                 try
                 {
-                    bool bCloseSession = false;
                     if (gQBSessionManager == null || bHasActiveSession == false)
                     {
                         OpenQBSession();
@@ -1323,6 +1336,7 @@ namespace QBConnection
                 catch (Exception ex)
                 {
                     WriteErrorToLog(ex.ToString());
+                    if (bCloseSession) CloseQBSession(); else OpenCount--;
                 }
             }
             return bReturn;
@@ -1348,6 +1362,7 @@ namespace QBConnection
                 if(bIsOnline || File.Exists(sFile))
                 {
                     QBSessionManager SessionManager = null;
+                    bool bSessionBegun = false;
                     try
                     {
                         WriteInfoToLog("File " + sFile + "exists.");
@@ -1406,9 +1421,10 @@ namespace QBConnection
                                 SessionManager.BeginSession(string.Empty, OpenPref);
                             }
 
-                            // The shared flag is set for this local manager and cleared again
-                            // right after EndSession below.
-                            bHasActiveSession = true;
+                            // This flag is for the local manager, so the shared session's
+                            // bHasActiveSession stays as it is. It is cleared after EndSession
+                            // below.
+                            bSessionBegun = true;
 
                             // Any other case clears QBWPath, including a local file when a path
                             // was already stored. Later OpenQBSession calls then use whichever
@@ -1443,10 +1459,15 @@ namespace QBConnection
                     {
                         sMsg = "QuickBooks returned:\n" + ex.Message;
                         WriteErrorToLog("QuickBooks could not create a session. Error returned was " + ex.ToString());
-                        SessionManager = null;
+                        // A connection opened before the session failed is closed here, and the
+                        // manager is released below.
+                        if (!bSessionBegun)
+                        {
+                            try { SessionManager.CloseConnection(); } catch { }
+                        }
                     }
 
-                    if (SessionManager != null && bHasActiveSession)
+                    if (SessionManager != null && bSessionBegun)
                     {
                         // Same country scan as DetermineCountry, but a single-entry array is
                         // scanned too.
@@ -1470,7 +1491,7 @@ namespace QBConnection
                         try
                         {
                             SessionManager.EndSession();
-                            bHasActiveSession = false;
+                            bSessionBegun = false;
                             WriteInfoToLog("EndSession success");
                             SessionManager.CloseConnection();
                             WriteInfoToLog("Connection from AlteRo closed. Destructing Session Manager");
@@ -1481,7 +1502,7 @@ namespace QBConnection
                         }
                     }
 
-                    // Still set only when no exception nulled it in the catch above.
+                    // Released whether or not the session began.
                     if (SessionManager != null)
                     {
                         if (Marshal.IsComObject(SessionManager)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(SessionManager);
@@ -1526,7 +1547,7 @@ namespace QBConnection
         /// <summary>
         /// Keys are matched without regard to case, unknown keys are ignored, and empty values are
         /// skipped. On success the new ListID is added to dict under "LISTID". HybridDictionary.Add
-        /// throws if that exact key is already present.
+        /// fails if that exact key is already present, and the call then returns false.
         /// </summary>
         public static bool AddCustomer(HybridDictionary dict, ref string sMessage)
         {
@@ -1543,113 +1564,124 @@ namespace QBConnection
                 OpenCount++;
             }
 
-            IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
-            ICustomerAdd custAdd = requestMsgSet.AppendCustomerAddRq();
-            foreach (DictionaryEntry sField in dict)
+            try
             {
-                string sName = sField.Key.ToString();
-                string sValue = sField.Value.ToString();
-
-                if (!string.IsNullOrEmpty(sValue))
+                IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
+                ICustomerAdd custAdd = requestMsgSet.AppendCustomerAddRq();
+                foreach (DictionaryEntry sField in dict)
                 {
-                    switch (sName.ToUpper())
+                    string sName = sField.Key.ToString();
+                    string sValue = sField.Value.ToString();
+
+                    if (!string.IsNullOrEmpty(sValue))
                     {
-                        case "COMPANY":
-                        case "COMPANYNAME":
-                            SetQBFieldVal(custAdd.CompanyName, sValue);
-                            break;
-                        case "CONTACT":
-                            SetQBFieldVal(custAdd.Contact, sValue);
-                            // Splits only when the first space falls at index 3 or later, and the
-                            // split is at the last space. "Mary Ann Smith" gives first name "Mary
-                            // Ann" and last name "Smith". "Al Smith" is not split.
-                            if (sValue.IndexOf(' ') > 2)
-                            {
-                                SetQBFieldVal(custAdd.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
-                                SetQBFieldVal(custAdd.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
-                            }
-                            break;
-                        case "ADDRESS1":
-                        case "ADDR1":
-                            SetQBFieldVal(custAdd.BillAddress.Addr1, sValue);
-                            break;
-                        case "ADDRESS2":
-                        case "ADDR2":
-                            SetQBFieldVal(custAdd.BillAddress.Addr2, sValue);
-                            break;
-                        case "ADDRESS3":
-                        case "ADDR3":
-                            SetQBFieldVal(custAdd.BillAddress.Addr3, sValue);
-                            break;
-                        case "ADDR4":
-                            SetQBFieldVal(custAdd.BillAddress.Addr4, sValue);
-                            break;
-                        case "CITY":
-                            SetQBFieldVal(custAdd.BillAddress.City, sValue);
-                            break;
-                        case "STATE":
-                            SetQBFieldVal(custAdd.BillAddress.State, sValue);
-                            break;
-                        case "ZIP":
-                        case "POSTALCODE":
-                            SetQBFieldVal(custAdd.BillAddress.PostalCode, sValue);
-                            break;
-                        case "COUNTRY":
-                            SetQBFieldVal(custAdd.BillAddress.Country, sValue);
-                            break;
-                        case "EMAIL":
-                            SetQBFieldVal(custAdd.Email, sValue);
-                            break;
-                        case "PHONE2":
-                        case "ALTPHONE":
-                            SetQBFieldVal(custAdd.AltPhone, sValue);
-                            break;
-                        case "PHONE1":
-                        case "PHONE":
-                            SetQBFieldVal(custAdd.Phone, sValue);
-                            break;
-                        case "FAX":
-                            SetQBFieldVal(custAdd.Fax, sValue);
-                            break;
-                    }
-                }//not empty
-            }//foreach
+                        switch (sName.ToUpper())
+                        {
+                            case "COMPANY":
+                            case "COMPANYNAME":
+                                SetQBFieldVal(custAdd.CompanyName, sValue);
+                                break;
+                            case "CONTACT":
+                                SetQBFieldVal(custAdd.Contact, sValue);
+                                // Splits only when the first space falls at index 3 or later, and the
+                                // split is at the last space. "Mary Ann Smith" gives first name "Mary
+                                // Ann" and last name "Smith". "Al Smith" is not split.
+                                if (sValue.IndexOf(' ') > 2)
+                                {
+                                    SetQBFieldVal(custAdd.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
+                                    SetQBFieldVal(custAdd.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
+                                }
+                                break;
+                            case "ADDRESS1":
+                            case "ADDR1":
+                                SetQBFieldVal(custAdd.BillAddress.Addr1, sValue);
+                                break;
+                            case "ADDRESS2":
+                            case "ADDR2":
+                                SetQBFieldVal(custAdd.BillAddress.Addr2, sValue);
+                                break;
+                            case "ADDRESS3":
+                            case "ADDR3":
+                                SetQBFieldVal(custAdd.BillAddress.Addr3, sValue);
+                                break;
+                            case "ADDR4":
+                                SetQBFieldVal(custAdd.BillAddress.Addr4, sValue);
+                                break;
+                            case "CITY":
+                                SetQBFieldVal(custAdd.BillAddress.City, sValue);
+                                break;
+                            case "STATE":
+                                SetQBFieldVal(custAdd.BillAddress.State, sValue);
+                                break;
+                            case "ZIP":
+                            case "POSTALCODE":
+                                SetQBFieldVal(custAdd.BillAddress.PostalCode, sValue);
+                                break;
+                            case "COUNTRY":
+                                SetQBFieldVal(custAdd.BillAddress.Country, sValue);
+                                break;
+                            case "EMAIL":
+                                SetQBFieldVal(custAdd.Email, sValue);
+                                break;
+                            case "PHONE2":
+                            case "ALTPHONE":
+                                SetQBFieldVal(custAdd.AltPhone, sValue);
+                                break;
+                            case "PHONE1":
+                            case "PHONE":
+                                SetQBFieldVal(custAdd.Phone, sValue);
+                                break;
+                            case "FAX":
+                                SetQBFieldVal(custAdd.Fax, sValue);
+                                break;
+                        }
+                    }//not empty
+                }//foreach
 
-            //Must have a unique Name
+                //Must have a unique Name
 
-            setQBName(custAdd.CompanyName, custAdd.Contact, custAdd.Phone, custAdd.Name, true, true);
+                setQBName(custAdd.CompanyName, custAdd.Contact, custAdd.Phone, custAdd.Name, true, true);
 
-            requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
-            IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
-            string sRtnString = responseMsgSet.ToXMLString();
-            // The set holds one request, so only the first response is checked. A status code of 0
-            // means success.
-            bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
-            if (bReturn)
-            {
-                ICustomerRet sRet = (ICustomerRet)responseMsgSet.ResponseList.GetAt(0).Detail;
-                dict.Add("LISTID", sRet.ListID.GetValue());
-                if (Marshal.IsComObject(sRet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(sRet);
-                sRet = null;
+                requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
+                IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
+                string sRtnString = responseMsgSet.ToXMLString();
+                // The set holds one request, so only the first response is checked. A status code of 0
+                // means success.
+                bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
+                if (bReturn)
+                {
+                    ICustomerRet sRet = (ICustomerRet)responseMsgSet.ResponseList.GetAt(0).Detail;
+                    dict.Add("LISTID", sRet.ListID.GetValue());
+                    if (Marshal.IsComObject(sRet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(sRet);
+                    sRet = null;
+                }
+                else
+                {
+                    sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
+                }
+                if (requestMsgSet != null)
+                {
+                    if (Marshal.IsComObject(requestMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(requestMsgSet);
+                    requestMsgSet = null;
+                }
+                if (responseMsgSet != null)
+                {
+                    if (Marshal.IsComObject(responseMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
+                    requestMsgSet = null;
+                }
+                if (custAdd != null)
+                {
+                    if (Marshal.IsComObject(custAdd)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(custAdd);
+                    custAdd = null;
+                }
             }
-            else
+            catch (Exception ex)
             {
-                sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
-            }
-            if (requestMsgSet != null)
-            {
-                if (Marshal.IsComObject(requestMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(requestMsgSet);
-                requestMsgSet = null;
-            }
-            if (responseMsgSet != null)
-            {
-                if (Marshal.IsComObject(responseMsgSet)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(responseMsgSet);
-                requestMsgSet = null;
-            }
-            if (custAdd != null)
-            {
-                if (Marshal.IsComObject(custAdd)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(custAdd);
-                custAdd = null;
+                // A request that can't be made or answered returns false with the reason, and the
+                // session is still closed or given back below.
+                bReturn = false;
+                sMessage = ex.Message;
+                WriteErrorToLog(ex.ToString());
             }
             if (bCloseSession)
             {
@@ -1680,93 +1712,102 @@ namespace QBConnection
             {
                 OpenCount++;
             }
-            IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
-            ICustomerMod custMod = requestMsgSet.AppendCustomerModRq();
-            foreach (DictionaryEntry sField in dict)
+            try
             {
-                string sName = sField.Key.ToString();
-                string sValue = sField.Value.ToString();
-
-                switch (sName.ToUpper())
+                IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
+                ICustomerMod custMod = requestMsgSet.AppendCustomerModRq();
+                foreach (DictionaryEntry sField in dict)
                 {
-                    case "LISTID":
-                        custMod.ListID.SetValue(sValue);
-                        break;
-                    case "EDITSEQUENCE":
-                        custMod.EditSequence.SetValue(sValue);
-                        break;
-                    case "COMPANY":
-                    case "COMPANYNAME":
-                        SetQBFieldVal(custMod.CompanyName, sValue);
-                        break;
-                    case "CONTACT":
-                        SetQBFieldVal(custMod.Contact, sValue);
-                        if (sValue.IndexOf(' ') > 2)
-                        {
-                            SetQBFieldVal(custMod.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
-                            SetQBFieldVal(custMod.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
-                        }
-                        break;
-                    case "ADDRESS1":
-                    case "ADDR1":
-                        SetQBFieldVal(custMod.BillAddress.Addr1, sValue);
-                        break;
-                    case "ADDRESS2":
-                    case "ADDR2":
-                        SetQBFieldVal(custMod.BillAddress.Addr2, sValue);
-                        break;
-                    case "ADDRESS3":
-                    case "ADDR3":
-                        SetQBFieldVal(custMod.BillAddress.Addr3, sValue);
-                        break;
-                    case "ADDR4":
-                        SetQBFieldVal(custMod.BillAddress.Addr4, sValue);
-                        break;
-                    case "CITY":
-                        SetQBFieldVal(custMod.BillAddress.City, sValue);
-                        break;
-                    case "STATE":
-                        SetQBFieldVal(custMod.BillAddress.State, sValue);
-                        break;
-                    case "ZIP":
-                    case "POSTALCODE":
-                        SetQBFieldVal(custMod.BillAddress.PostalCode, sValue);
-                        break;
-                    case "COUNTRY":
-                        SetQBFieldVal(custMod.BillAddress.Country, sValue);
-                        break;
-                    case "EMAIL":
-                        SetQBFieldVal(custMod.Email, sValue);
-                        break;
-                    case "PHONE2":
-                    case "ALTPHONE":
-                        SetQBFieldVal(custMod.AltPhone, sValue);
-                        break;
-                    case "PHONE1":
-                    case "PHONE":
-                        SetQBFieldVal(custMod.Phone, sValue);
-                        break;
-                    case "FAX":
-                        SetQBFieldVal(custMod.Fax, sValue);
-                        break;
+                    string sName = sField.Key.ToString();
+                    string sValue = sField.Value.ToString();
+
+                    switch (sName.ToUpper())
+                    {
+                        case "LISTID":
+                            custMod.ListID.SetValue(sValue);
+                            break;
+                        case "EDITSEQUENCE":
+                            custMod.EditSequence.SetValue(sValue);
+                            break;
+                        case "COMPANY":
+                        case "COMPANYNAME":
+                            SetQBFieldVal(custMod.CompanyName, sValue);
+                            break;
+                        case "CONTACT":
+                            SetQBFieldVal(custMod.Contact, sValue);
+                            if (sValue.IndexOf(' ') > 2)
+                            {
+                                SetQBFieldVal(custMod.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
+                                SetQBFieldVal(custMod.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
+                            }
+                            break;
+                        case "ADDRESS1":
+                        case "ADDR1":
+                            SetQBFieldVal(custMod.BillAddress.Addr1, sValue);
+                            break;
+                        case "ADDRESS2":
+                        case "ADDR2":
+                            SetQBFieldVal(custMod.BillAddress.Addr2, sValue);
+                            break;
+                        case "ADDRESS3":
+                        case "ADDR3":
+                            SetQBFieldVal(custMod.BillAddress.Addr3, sValue);
+                            break;
+                        case "ADDR4":
+                            SetQBFieldVal(custMod.BillAddress.Addr4, sValue);
+                            break;
+                        case "CITY":
+                            SetQBFieldVal(custMod.BillAddress.City, sValue);
+                            break;
+                        case "STATE":
+                            SetQBFieldVal(custMod.BillAddress.State, sValue);
+                            break;
+                        case "ZIP":
+                        case "POSTALCODE":
+                            SetQBFieldVal(custMod.BillAddress.PostalCode, sValue);
+                            break;
+                        case "COUNTRY":
+                            SetQBFieldVal(custMod.BillAddress.Country, sValue);
+                            break;
+                        case "EMAIL":
+                            SetQBFieldVal(custMod.Email, sValue);
+                            break;
+                        case "PHONE2":
+                        case "ALTPHONE":
+                            SetQBFieldVal(custMod.AltPhone, sValue);
+                            break;
+                        case "PHONE1":
+                        case "PHONE":
+                            SetQBFieldVal(custMod.Phone, sValue);
+                            break;
+                        case "FAX":
+                            SetQBFieldVal(custMod.Fax, sValue);
+                            break;
+                    }
+                }//foreach
+
+                //Must have a unique Name
+                setQBName(custMod.CompanyName, custMod.Contact, custMod.Phone, custMod.Name, false, true);
+
+                requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
+                IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
+                string sRtnString = responseMsgSet.ToXMLString();
+                bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
+                if (bReturn)
+                {
+                    ICustomerRet sRet = (ICustomerRet)responseMsgSet.ResponseList.GetAt(0).Detail;
+                    sNewEditSeq = sRet.EditSequence.GetValue();
                 }
-            }//foreach
-
-            //Must have a unique Name
-            setQBName(custMod.CompanyName, custMod.Contact, custMod.Phone, custMod.Name, false, true);
-
-            requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
-            IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
-            string sRtnString = responseMsgSet.ToXMLString();
-            bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
-            if (bReturn)
-            {
-                ICustomerRet sRet = (ICustomerRet)responseMsgSet.ResponseList.GetAt(0).Detail;
-                sNewEditSeq = sRet.EditSequence.GetValue();
+                else
+                {
+                    sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
+                }
             }
-            else
+            catch (Exception ex)
             {
-                sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
+                bReturn = false;
+                sMessage = ex.Message;
+                WriteErrorToLog(ex.ToString());
             }
             if (bCloseSession)
             {
@@ -1842,90 +1883,99 @@ namespace QBConnection
             {
                 OpenCount++;
             }
-            IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
-            IVendorAdd vendAdd = requestMsgSet.AppendVendorAddRq();
-
-            foreach (DictionaryEntry sField in dict)
+            try
             {
-                string sName = sField.Key.ToString();
-                string sValue = sField.Value.ToString();
+                IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
+                IVendorAdd vendAdd = requestMsgSet.AppendVendorAddRq();
 
-                if (!string.IsNullOrEmpty(sValue))
+                foreach (DictionaryEntry sField in dict)
                 {
-                    switch (sName.ToUpper())
+                    string sName = sField.Key.ToString();
+                    string sValue = sField.Value.ToString();
+
+                    if (!string.IsNullOrEmpty(sValue))
                     {
-                        case "COMPANY":
-                        case "COMPANYNAME":
-                            SetQBFieldVal(vendAdd.CompanyName, sValue);
-                            break;
-                        case "CONTACT":
-                            SetQBFieldVal(vendAdd.Contact, sValue);
-                            if (sValue.IndexOf(' ') > 2)
-                            {
-                                SetQBFieldVal(vendAdd.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
-                                SetQBFieldVal(vendAdd.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
-                            }
-                            break;
-                        case "ADDRESS1":
-                        case "ADDR1":
-                            SetQBFieldVal(vendAdd.VendorAddress.Addr1, sValue);
-                            break;
-                        case "ADDRESS2":
-                        case "ADDR2":
-                            SetQBFieldVal(vendAdd.VendorAddress.Addr2, sValue);
-                            break;
-                        case "ADDRESS3":
-                        case "ADDR3":
-                            SetQBFieldVal(vendAdd.VendorAddress.Addr3, sValue);
-                            break;
-                        case "ADDR4":
-                            SetQBFieldVal(vendAdd.VendorAddress.Addr4, sValue);
-                            break;
-                        case "CITY":
-                            SetQBFieldVal(vendAdd.VendorAddress.City, sValue);
-                            break;
-                        case "STATE":
-                            SetQBFieldVal(vendAdd.VendorAddress.State, sValue);
-                            break;
-                        case "ZIP":
-                        case "POSTALCODE":
-                            SetQBFieldVal(vendAdd.VendorAddress.PostalCode, sValue);
-                            break;
-                        case "COUNTRY":
-                            SetQBFieldVal(vendAdd.VendorAddress.Country, sValue);
-                            break;
-                        case "EMAIL":
-                            SetQBFieldVal(vendAdd.Email, sValue);
-                            break;
-                        case "PHONE2":
-                        case "ALTPHONE":
-                            SetQBFieldVal(vendAdd.AltPhone, sValue);
-                            break;
-                        case "PHONE1":
-                        case "PHONE":
-                            SetQBFieldVal(vendAdd.Phone, sValue);
-                            break;
-                        case "FAX":
-                            SetQBFieldVal(vendAdd.Fax, sValue);
-                            break;
-                    }
-                }//not empty
-            }//foreach
+                        switch (sName.ToUpper())
+                        {
+                            case "COMPANY":
+                            case "COMPANYNAME":
+                                SetQBFieldVal(vendAdd.CompanyName, sValue);
+                                break;
+                            case "CONTACT":
+                                SetQBFieldVal(vendAdd.Contact, sValue);
+                                if (sValue.IndexOf(' ') > 2)
+                                {
+                                    SetQBFieldVal(vendAdd.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
+                                    SetQBFieldVal(vendAdd.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
+                                }
+                                break;
+                            case "ADDRESS1":
+                            case "ADDR1":
+                                SetQBFieldVal(vendAdd.VendorAddress.Addr1, sValue);
+                                break;
+                            case "ADDRESS2":
+                            case "ADDR2":
+                                SetQBFieldVal(vendAdd.VendorAddress.Addr2, sValue);
+                                break;
+                            case "ADDRESS3":
+                            case "ADDR3":
+                                SetQBFieldVal(vendAdd.VendorAddress.Addr3, sValue);
+                                break;
+                            case "ADDR4":
+                                SetQBFieldVal(vendAdd.VendorAddress.Addr4, sValue);
+                                break;
+                            case "CITY":
+                                SetQBFieldVal(vendAdd.VendorAddress.City, sValue);
+                                break;
+                            case "STATE":
+                                SetQBFieldVal(vendAdd.VendorAddress.State, sValue);
+                                break;
+                            case "ZIP":
+                            case "POSTALCODE":
+                                SetQBFieldVal(vendAdd.VendorAddress.PostalCode, sValue);
+                                break;
+                            case "COUNTRY":
+                                SetQBFieldVal(vendAdd.VendorAddress.Country, sValue);
+                                break;
+                            case "EMAIL":
+                                SetQBFieldVal(vendAdd.Email, sValue);
+                                break;
+                            case "PHONE2":
+                            case "ALTPHONE":
+                                SetQBFieldVal(vendAdd.AltPhone, sValue);
+                                break;
+                            case "PHONE1":
+                            case "PHONE":
+                                SetQBFieldVal(vendAdd.Phone, sValue);
+                                break;
+                            case "FAX":
+                                SetQBFieldVal(vendAdd.Fax, sValue);
+                                break;
+                        }
+                    }//not empty
+                }//foreach
 
-            //Must have a unique Name
-            setQBName(vendAdd.CompanyName, vendAdd.Contact, vendAdd.Phone, vendAdd.Name, true, false);
+                //Must have a unique Name
+                setQBName(vendAdd.CompanyName, vendAdd.Contact, vendAdd.Phone, vendAdd.Name, true, false);
 
-            requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
-            IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
-            bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
-            if (bReturn)
-            {
-                IVendorRet sRet = (IVendorRet)responseMsgSet.ResponseList.GetAt(0).Detail;
-                dict.Add("LISTID", sRet.ListID.GetValue());
+                requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
+                IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
+                bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
+                if (bReturn)
+                {
+                    IVendorRet sRet = (IVendorRet)responseMsgSet.ResponseList.GetAt(0).Detail;
+                    dict.Add("LISTID", sRet.ListID.GetValue());
+                }
+                else
+                {
+                    sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
+                }
             }
-            else
+            catch (Exception ex)
             {
-                sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
+                bReturn = false;
+                sMessage = ex.Message;
+                WriteErrorToLog(ex.ToString());
             }
             if (bCloseSession)
             {
@@ -1956,92 +2006,101 @@ namespace QBConnection
             {
                 OpenCount++;
             }
-            IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
-            IVendorMod vendMod = requestMsgSet.AppendVendorModRq();
-
-            foreach (DictionaryEntry sField in dict)
+            try
             {
-                string sName = sField.Key.ToString();
-                string sValue = sField.Value.ToString();
+                IMsgSetRequest requestMsgSet = CreateMsgSetRequest();
+                IVendorMod vendMod = requestMsgSet.AppendVendorModRq();
 
-                switch (sName.ToUpper())
+                foreach (DictionaryEntry sField in dict)
                 {
-                    case "LISTID":
-                        vendMod.ListID.SetValue(sValue);
-                        break;
-                    case "EDITSEQUENCE":
-                        vendMod.EditSequence.SetValue(sValue);
-                        break;
-                    case "COMPANYNAME":
-                    case "COMPANY":
-                        SetQBFieldVal(vendMod.CompanyName, sValue);
-                        break;
-                    case "CONTACT":
-                        SetQBFieldVal(vendMod.Contact, sValue);
-                        if (sValue.IndexOf(' ') > 2)
-                        {
-                            SetQBFieldVal(vendMod.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
-                            SetQBFieldVal(vendMod.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
-                        }
-                        break;
-                    case "ADDRESS1":
-                    case "ADDR1":
-                        SetQBFieldVal(vendMod.VendorAddress.Addr1, sValue);
-                        break;
-                    case "ADDRESS2":
-                    case "ADDR2":
-                        SetQBFieldVal(vendMod.VendorAddress.Addr2, sValue);
-                        break;
-                    case "ADDRESS3":
-                    case "ADDR3":
-                        SetQBFieldVal(vendMod.VendorAddress.Addr3, sValue);
-                        break;
-                    case "ADDR4":
-                        SetQBFieldVal(vendMod.VendorAddress.Addr4, sValue);
-                        break;
-                    case "CITY":
-                        SetQBFieldVal(vendMod.VendorAddress.City, sValue);
-                        break;
-                    case "STATE":
-                        SetQBFieldVal(vendMod.VendorAddress.State, sValue);
-                        break;
-                    case "ZIP":
-                    case "POSTALCODE":
-                        SetQBFieldVal(vendMod.VendorAddress.PostalCode, sValue);
-                        break;
-                    case "COUNTRY":
-                        SetQBFieldVal(vendMod.VendorAddress.Country, sValue);
-                        break;
-                    case "EMAIL":
-                        SetQBFieldVal(vendMod.Email, sValue);
-                        break;
-                    case "PHONE2":
-                    case "ALTPHONE":
-                        SetQBFieldVal(vendMod.AltPhone, sValue);
-                        break;
-                    case "PHONE1":
-                    case "PHONE":
-                        SetQBFieldVal(vendMod.Phone, sValue);
-                        break;
-                    case "FAX":
-                        SetQBFieldVal(vendMod.Fax, sValue);
-                        break;
-                }
-            }//foreach
-            //Must have a unique Name
-            setQBName(vendMod.CompanyName, vendMod.Contact, vendMod.Phone, vendMod.Name, false, false);
+                    string sName = sField.Key.ToString();
+                    string sValue = sField.Value.ToString();
 
-            requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
-            IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
-            bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
-            if (bReturn)
-            {
-                IVendorRet sRet = (IVendorRet)responseMsgSet.ResponseList.GetAt(0).Detail;
-                sNewEditSeq = sRet.EditSequence.GetValue();
+                    switch (sName.ToUpper())
+                    {
+                        case "LISTID":
+                            vendMod.ListID.SetValue(sValue);
+                            break;
+                        case "EDITSEQUENCE":
+                            vendMod.EditSequence.SetValue(sValue);
+                            break;
+                        case "COMPANYNAME":
+                        case "COMPANY":
+                            SetQBFieldVal(vendMod.CompanyName, sValue);
+                            break;
+                        case "CONTACT":
+                            SetQBFieldVal(vendMod.Contact, sValue);
+                            if (sValue.IndexOf(' ') > 2)
+                            {
+                                SetQBFieldVal(vendMod.FirstName, sValue.Substring(0, sValue.LastIndexOf(' ')).Trim());
+                                SetQBFieldVal(vendMod.LastName, sValue.Substring(sValue.LastIndexOf(' ') + 1).Trim());
+                            }
+                            break;
+                        case "ADDRESS1":
+                        case "ADDR1":
+                            SetQBFieldVal(vendMod.VendorAddress.Addr1, sValue);
+                            break;
+                        case "ADDRESS2":
+                        case "ADDR2":
+                            SetQBFieldVal(vendMod.VendorAddress.Addr2, sValue);
+                            break;
+                        case "ADDRESS3":
+                        case "ADDR3":
+                            SetQBFieldVal(vendMod.VendorAddress.Addr3, sValue);
+                            break;
+                        case "ADDR4":
+                            SetQBFieldVal(vendMod.VendorAddress.Addr4, sValue);
+                            break;
+                        case "CITY":
+                            SetQBFieldVal(vendMod.VendorAddress.City, sValue);
+                            break;
+                        case "STATE":
+                            SetQBFieldVal(vendMod.VendorAddress.State, sValue);
+                            break;
+                        case "ZIP":
+                        case "POSTALCODE":
+                            SetQBFieldVal(vendMod.VendorAddress.PostalCode, sValue);
+                            break;
+                        case "COUNTRY":
+                            SetQBFieldVal(vendMod.VendorAddress.Country, sValue);
+                            break;
+                        case "EMAIL":
+                            SetQBFieldVal(vendMod.Email, sValue);
+                            break;
+                        case "PHONE2":
+                        case "ALTPHONE":
+                            SetQBFieldVal(vendMod.AltPhone, sValue);
+                            break;
+                        case "PHONE1":
+                        case "PHONE":
+                            SetQBFieldVal(vendMod.Phone, sValue);
+                            break;
+                        case "FAX":
+                            SetQBFieldVal(vendMod.Fax, sValue);
+                            break;
+                    }
+                }//foreach
+                //Must have a unique Name
+                setQBName(vendMod.CompanyName, vendMod.Contact, vendMod.Phone, vendMod.Name, false, false);
+
+                requestMsgSet.Attributes.OnError = ENRqOnError.roeContinue;
+                IMsgSetResponse responseMsgSet = CreateMsgSetResponse(requestMsgSet);
+                bReturn = responseMsgSet.ResponseList.GetAt(0).StatusCode == 0;
+                if (bReturn)
+                {
+                    IVendorRet sRet = (IVendorRet)responseMsgSet.ResponseList.GetAt(0).Detail;
+                    sNewEditSeq = sRet.EditSequence.GetValue();
+                }
+                else
+                {
+                    sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
+                }
             }
-            else
+            catch (Exception ex)
             {
-                sMessage = responseMsgSet.ResponseList.GetAt(0).StatusMessage;
+                bReturn = false;
+                sMessage = ex.Message;
+                WriteErrorToLog(ex.ToString());
             }
             if (bCloseSession)
             {
