@@ -280,6 +280,13 @@ public class PluginTests
             string shown = Plugin.AnswerMessageBox(() => p.ClickArrow("cmpCity", "bDirectionRight"));
             Assert.Contains("out-of-date", shown);
             Assert.Equal("Springfield", (string)p.Data.QBRecord("Customer", "C1").Element("BillAddress").Element("City"));
+
+            // A vendor's edits hand on their EditSequence too.
+            p.Compare("A2");
+            p.ClickArrow("cmpAdd1", "bDirectionRight");
+            p.Type("cmpCity", "Kettering");
+            p.ClickArrow("cmpCity", "bDirectionRight");
+            Assert.Equal("Kettering", (string)p.Data.QBRecord("Vendor", "V1").Element("VendorAddress").Element("City"));
         }
     }
 
@@ -383,6 +390,23 @@ public class PluginTests
             sync();
             Assert.Equal(5, GMConnection.GoldMineCalls.GetAllTxnsForContact("R1").Count);
             Assert.Equal(10, p.Data.Rows("CONTHIST").Length);
+
+            // A changed purchase order whose history entry was deleted in GoldMine keeps its old
+            // EditSequence, so it is tried again.
+            Settings.sharedSettings.ClearAllonTxnSync = false;
+            XDocument gm = p.Data.GM;
+            gm.Descendants("Row").Where(r => ((string)r.Element("REF") ?? "").StartsWith("Purchase Order")).Remove();
+            gm.Save(p.Data.GMFile);
+            qb = p.Data.QB;
+            qb.Root.Element("PurchaseOrderRet").Element("EditSequence").Value = "101";
+            qb.Save(p.Data.QBFile);
+            sync();
+            Assert.Contains("<EditSequence>100<", (string)GMConnection.GoldMineCalls.GetAllTxnsForContact("R2")["PO1"]);
+
+            // A contact that fails is named when the sync ends.
+            qb.Root.Elements("VendorRet").First().Element("Balance").Remove();
+            qb.Save(p.Data.QBFile);
+            Assert.Contains("Paper Supply Al Paper: ", Plugin.AnswerMessageBox(sync));
         }
     }
 

@@ -181,6 +181,7 @@ namespace SyveVel
 					progressBar1.Maximum = lContacts.Count + 1;
 					progressBar1.Value = 1;
 					this.panelSyncStatus.Refresh();
+					string sFailed = string.Empty;
 					foreach (HybridDictionary dictGM in lContacts)
 					{
 						try
@@ -296,8 +297,8 @@ namespace SyveVel
 									}
 									lblStatus.Text = "Synching txns/AR for " + Convert.ToString(dictQB["NAME"]);
 									// If BALANCE is absent, this line throws. The catch below
-									// shows the message in the status label, and the loop moves on
-									// to the next contact.
+									// shows the message in the status label and keeps it for the
+									// end of the sync, and the loop moves on to the next contact.
 									addARandTxns(dictGM, dictQB["BALANCE"].ToString(), sQBID, sAccountNo, bIsCustomer);
 								}
 							}
@@ -305,6 +306,7 @@ namespace SyveVel
 						catch (Exception e)
 						{
 							lblStatus.Text = e.Message;
+							sFailed += dictGM["COMPANY"] + " " + dictGM["CONTACT"] + ": " + e.Message + "\n";
 						}
 						progressBar1.Value++;
 						this.panelSyncStatus.Refresh();
@@ -312,6 +314,9 @@ namespace SyveVel
 					lblStatus.Text = "";
 					progressBar1.Value = 0;
 					progressBar1.Visible = false;
+					// The failures are shown once the sync ends, as the status label is overwritten.
+					if (sFailed.Length > 0)
+						GoldMineCalls.GMMsgBox(sFailed, MessageBoxButtons.OK);
 				}
 			}
 		}

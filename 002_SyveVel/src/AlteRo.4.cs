@@ -238,6 +238,7 @@ namespace SyveVel
 
             // And delete the CodeBase value, again not throwing if missing
             inprocSvr32.DeleteValue("CodeBase", false);
+            inprocSvr32.Close();
 
             // Finally close the main key
             k.Close();

@@ -644,22 +644,24 @@ namespace SyveVel
                             {
                                 sGMHistID = doc3.DocumentElement.SelectSingleNode(@"HistoryRecID").InnerText;
                                 string sDescHistory = "Purchase Order - " + sInvoiceNmbr + " (" + sSubtotal + ") Due: " + sDueDate;
-                                // Unlike the customer types, the write result is ignored. The
-                                // stored record is updated even if WriteHistory fails, so a failed
-                                // write is not retried.
-                                GoldMineCalls.WriteHistory(ref sGMHistID, sAccNo, "QBTXN", sDescHistory, null, sSubtotal, modDate.ToShortDateString(), modDate.ToShortTimeString(), CreateTxnNotes(nlInvLines, string.Empty), "QBPO", sOrderName, null, null);
-                                doc3 = createTxnDetails(sSubtotal, sGMHistID, sQBIDOfHistory, sEditSeqOfHistory, sAccNo, strCID, sCARecID, null); GoldMineCalls.writeQBTxnDataToEnvironmentTable(strCID, sQBIDOfHistory, doc3, false);
+                                // As for the customer types, the stored record is updated only
+                                // after a successful write, so a failed write is tried again.
+                                if (GoldMineCalls.WriteHistory(ref sGMHistID, sAccNo, "QBTXN", sDescHistory, null, sSubtotal, modDate.ToShortDateString(), modDate.ToShortTimeString(), CreateTxnNotes(nlInvLines, string.Empty), "QBPO", sOrderName, null, null))
+                                {
+                                    doc3 = createTxnDetails(sSubtotal, sGMHistID, sQBIDOfHistory, sEditSeqOfHistory, sAccNo, strCID, sCARecID, null); GoldMineCalls.writeQBTxnDataToEnvironmentTable(strCID, sQBIDOfHistory, doc3, false);
+                                }
                             }
                         }
                         else
                         {
                             sGMHistID = string.Empty;
                             string sDescHistory = "Purchase Order - " + sInvoiceNmbr + " (" + sSubtotal + ") Due: " + sDueDate;
-                            // For a new purchase order, a failed write still stores a record with
-                            // an empty HistoryRecID. Later runs then skip this order until its
-                            // EditSequence changes.
-                            GoldMineCalls.WriteHistory(ref sGMHistID, sAccNo, "QBTXN", sDescHistory, null, sSubtotal, modDate.ToShortDateString(), modDate.ToShortTimeString(), CreateTxnNotes(nlInvLines, string.Empty), "QBPO", sOrderName, null, null);
-                            XmlDocument docCurrent = createTxnDetails(sSubtotal, sGMHistID, sQBIDOfHistory, sEditSeqOfHistory, sAccNo, strCID, null, null); GoldMineCalls.writeQBTxnDataToEnvironmentTable(strCID, sQBIDOfHistory, docCurrent, true);
+                            // A new purchase order is stored only once its history is written,
+                            // so a failed write is tried again on the next run.
+                            if (GoldMineCalls.WriteHistory(ref sGMHistID, sAccNo, "QBTXN", sDescHistory, null, sSubtotal, modDate.ToShortDateString(), modDate.ToShortTimeString(), CreateTxnNotes(nlInvLines, string.Empty), "QBPO", sOrderName, null, null))
+                            {
+                                XmlDocument docCurrent = createTxnDetails(sSubtotal, sGMHistID, sQBIDOfHistory, sEditSeqOfHistory, sAccNo, strCID, null, null); GoldMineCalls.writeQBTxnDataToEnvironmentTable(strCID, sQBIDOfHistory, docCurrent, true);
+                            }
                         }
                     }
                 }

@@ -48,10 +48,14 @@ namespace SyveVel
 		string sCurGMRecID = string.Empty;
 
 		System.Threading.Thread tA = null;
+		readonly object compareLock = new object();
 
 		void ThreadedCompareContact()
 		{
-			CompareContact(gCurAccNo);
+			// One thread at a time reads the newest record and queues its compare, so the last
+			// compare queued is for the record GoldMine shows now.
+			lock (compareLock)
+				CompareContact(gCurAccNo);
 		}
 
 		#region Designer Stuff
@@ -464,8 +468,8 @@ namespace SyveVel
 		
 		/// <summary>
 		/// Each record change starts a new thread to compare the record, without waiting for or
-		/// stopping the previous one. gCurAccNo is shared, so the thread may compare a newer record
-		/// than the one that started it.
+		/// stopping the previous one. The threads take turns, and each compares the newest record
+		/// in gCurAccNo, which may be newer than the one that started it.
 		/// </summary>
 		void GMRec_RecordObjectHasChanged(string sCurrentRecord)
 		{
