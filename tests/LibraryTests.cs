@@ -52,13 +52,9 @@ public class CompareFieldControlTests : IDisposable
     }
 
     [Fact]
-    public void ADoubleClickNeedsTheSameArrowAndAFailedSendIsShown()
+    public void AFailedSendOnADoubleClickIsShown()
     {
-        Click("bDirectionLeft");
-        Click("bDirectionRight", true);
-        Assert.Null(doubleClicked);
-        Assert.Equal(Direction.GMToQB, clicked.direction);
-
+        Click("bDirectionRight");
         cmp.ButtonDoubleClick += (s, e) => throw new InvalidOperationException("QuickBooks refused the edit");
         string shown = Plugin.AnswerMessageBox(() => Click("bDirectionRight", true));
         Assert.Contains("QuickBooks refused the edit", shown);

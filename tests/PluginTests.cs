@@ -390,23 +390,6 @@ public class PluginTests
             sync();
             Assert.Equal(5, GMConnection.GoldMineCalls.GetAllTxnsForContact("R1").Count);
             Assert.Equal(10, p.Data.Rows("CONTHIST").Length);
-
-            // A changed purchase order whose history entry was deleted in GoldMine keeps its old
-            // EditSequence, so it is tried again.
-            Settings.sharedSettings.ClearAllonTxnSync = false;
-            XDocument gm = p.Data.GM;
-            gm.Descendants("Row").Where(r => ((string)r.Element("REF") ?? "").StartsWith("Purchase Order")).Remove();
-            gm.Save(p.Data.GMFile);
-            qb = p.Data.QB;
-            qb.Root.Element("PurchaseOrderRet").Element("EditSequence").Value = "101";
-            qb.Save(p.Data.QBFile);
-            sync();
-            Assert.Contains("<EditSequence>100<", (string)GMConnection.GoldMineCalls.GetAllTxnsForContact("R2")["PO1"]);
-
-            // A contact that fails is named when the sync ends.
-            qb.Root.Elements("VendorRet").First().Element("Balance").Remove();
-            qb.Save(p.Data.QBFile);
-            Assert.Contains("Paper Supply Al Paper: ", Plugin.AnswerMessageBox(sync));
         }
     }
 

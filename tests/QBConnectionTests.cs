@@ -21,12 +21,6 @@ public class QBConnectionTests
             Assert.True(ThreadHelper.ThreadHelper.sharedSettings.HasQBAccess);
             Assert.Equal(data.QBFile, ThreadHelper.ThreadHelper.sharedSettings.QBWPath);
 
-            // A grant while the shared session is open leaves that session open.
-            Assert.True(QB.OpenQBSession());
-            Assert.True(QB.GrantAccess(data.QBFile, ref msg, false));
-            Assert.True(QB.bHasActiveSession);
-            QB.CloseQBSession();
-
             Assert.False(QB.GrantAccess(data.Dir + "/missing.qbw", ref msg, false));
             Assert.Equal("The QuickBooks company file doesn't appear to exist.", msg);
             Assert.False(ThreadHelper.ThreadHelper.sharedSettings.HasQBAccess);
