@@ -1,5 +1,5 @@
 // Stand-in for QuickBooks Desktop with its QBFC 7 SDK (QBFC7Lib), which these machines lack.
-// Only the types and members that 003_QBConnection calls. A company file is one XML file holding
+// Only the types and members that QBConnection calls. A company file is one XML file holding
 // the records as qbXML returns them (<QBCompany Country="US|CA|UK"> with CustomerRet, VendorRet,
 // InvoiceRet, SalesOrderRet, SalesReceiptRet, EstimateRet and PurchaseOrderRet children). Requests
 // are written as qbXML, answered from that file, and changes are saved to it.
