@@ -206,7 +206,7 @@ public class QBConnectionTests
             QBFC7Lib.QBSessionManager manager = QB.gQBSessionManager;
             Assert.Equal("8.0", QB.QBFCLatestVersion(ref manager, false));
             Assert.Equal(7, QB.QBXML_MAJORVERSION);
-            Assert.Equal(0, QB.QBXML_MINORVE);
+            Assert.Equal(0, QB.QBXML_MINORVERSION);
         }
     }
 }

@@ -106,8 +106,8 @@ namespace QBConnection
         /// <summary>
         /// Returns null when there is no active session or the COM call throws. Callers that skip
         /// the null check fail at their first Append call. When both flags are set, UK wins over
-        /// CA. The version comes from QBXML_MAJORVERSION and QBXML_MINORVE, which stay at 2.0 until
-        /// QBFCLatestVersion has run.
+        /// CA. The version comes from QBXML_MAJORVERSION and QBXML_MINORVERSION, which stay at 2.0
+        /// until QBFCLatestVersion has run.
         /// </summary>
         public static IMsgSetRequest CreateMsgSetRequest()
         {
@@ -121,7 +121,7 @@ namespace QBConnection
                         CreateMsgSetRequest = gQBSessionManager.CreateMsgSetRequest(
                                                                 QB_COUNTRY,
                                                                 (short)QBXML_MAJORVERSION,
-                                                                (short)QBXML_MINORVE);
+                                                                (short)QBXML_MINORVERSION);
                     }
                     else
                     {
@@ -130,14 +130,14 @@ namespace QBConnection
                             CreateMsgSetRequest = gQBSessionManager.CreateMsgSetRequest(
                                                                     "UK",
                                                                     (short)QBXML_MAJORVERSION,
-                                                                    (short)QBXML_MINORVE);
+                                                                    (short)QBXML_MINORVERSION);
                         }
                         else
                         {
                             CreateMsgSetRequest = gQBSessionManager.CreateMsgSetRequest(
                                                                     "CA",
                                                                     (short)QBXML_MAJORVERSION,
-                                                                    (short)QBXML_MINORVE);
+                                                                    (short)QBXML_MINORVERSION);
                         }
                     }
                 }
@@ -440,8 +440,8 @@ namespace QBConnection
         /// <summary>
         /// Sends a HostQuery at the lowest version for the edition (US 1.0, CA or UK 2.0), takes
         /// the highest entry of SupportedQBXMLVersionList, and stores it in QBXML_MAJORVERSION and
-        /// QBXML_MINORVE, capped at 7.0. Example: the list 2.0, 6.0, 8.0 gives 8.0, which is stored
-        /// as 7 and 0. The returned string is the uncapped value, "8.0" in that example.
+        /// QBXML_MINORVERSION, capped at 7.0. Example: the list 2.0, 6.0, 8.0 gives 8.0, which is
+        /// stored as 7 and 0. The returned string is the uncapped value, "8.0" in that example.
         /// </summary>
         public static String QBFCLatestVersion(ref QBSessionManager SessionManager, bool bLogit)
         {
@@ -496,7 +496,7 @@ namespace QBConnection
                     // period throws at the minor parse after the major byte has already changed.
                     // The outer catch logs it, and the 7.0 cap below is then skipped.
                     QBXML_MAJORVERSION = byte.Parse(strVersion.Split('.')[0]);
-                    QBXML_MINORVE = byte.Parse(strVersion.Split('.')[1]);
+                    QBXML_MINORVERSION = byte.Parse(strVersion.Split('.')[1]);
                 }
 
                 // Requests are never built above 7.0, whatever the host reports, which keeps them
@@ -504,13 +504,13 @@ namespace QBConnection
                 if (QBXML_MAJORVERSION >= 7)
                 {
                     QBXML_MAJORVERSION = 7;
-                    QBXML_MINORVE = 0;
+                    QBXML_MINORVERSION = 0;
                 }
 
                 if (bLogit == true)
                     WriteInfoToLog("QBXML Version set to "
                                         + ((gbIsCanadian == true) ? "CA " : (gbIsUKInstance == true) ? "UK " :  string.Empty)
-                                        + QBXML_MAJORVERSION.ToString() + "." + QBXML_MINORVE.ToString()
+                                        + QBXML_MAJORVERSION.ToString() + "." + QBXML_MINORVERSION.ToString()
                                         + " for " + hostRetType.ProductName.GetValue() + " Version "
                                         + hostRetType.MajorVersion.GetValue() + "." + hostRetType.MinorVersion.GetValue());
 
@@ -2121,7 +2121,7 @@ namespace QBConnection
         /// </summary>
         public static byte QBXML_MAJORVERSION = 2;
 
-        public static byte QBXML_MINORVE = 0;
+        public static byte QBXML_MINORVERSION = 0;
 
         /// <summary>
         /// Passed to OpenConnection2 as its decimal string, together with g_sApplicationName.

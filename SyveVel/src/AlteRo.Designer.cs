@@ -1654,9 +1654,9 @@ namespace SyveVel
 			this.Controls.Add(this.tabPrimary);
 			this.Name = "AlteRo";
 			this.Size = new System.Drawing.Size(804, 657);
-			this.Load += new System.EventHandler(this.UserControl1_Load);
-			this.Resize += new System.EventHandler(this.UserControl1_Resize);
-			this.SizeChanged += new System.EventHandler(this.UserControl1_Resize);
+			this.Load += new System.EventHandler(this.AlteRo_Load);
+			this.Resize += new System.EventHandler(this.AlteRo_Resize);
+			this.SizeChanged += new System.EventHandler(this.AlteRo_Resize);
 			this.tabPrimary.ResumeLayout(false);
 			this.tabPageSetup.ResumeLayout(false);
 			this.panelSettings.ResumeLayout(false);

@@ -47,7 +47,7 @@ namespace SyveVel
 		string gCurAccNo = string.Empty;
 		string sCurGMRecID = string.Empty;
 
-		System.Threading.Thread tA = null;
+		System.Threading.Thread compareThread = null;
 		readonly object compareLock = new object();
 
 		void ThreadedCompareContact()
@@ -342,7 +342,7 @@ namespace SyveVel
 		/// the GoldMine objects, QuickBooks access, and then the settings controls. Any early
 		/// failure shows panelNoQB and disables the whole control.
 		/// </summary>
-		private void UserControl1_Load(object sender, System.EventArgs e)
+		private void AlteRo_Load(object sender, System.EventArgs e)
 		{
 			bool ourIsMaster = GoldMineCalls.IsMaster();
 			this.progressBar1.Visible = false;
@@ -477,8 +477,8 @@ namespace SyveVel
 			{
 				gCurAccNo = sCurrentRecord;
 			
-				tA = new Thread(new ThreadStart(ThreadedCompareContact));
-				tA.Start();
+				compareThread = new Thread(new ThreadStart(ThreadedCompareContact));
+				compareThread.Start();
 				return;
 			}
 			catch {}

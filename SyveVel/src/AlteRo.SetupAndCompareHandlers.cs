@@ -322,7 +322,7 @@ namespace SyveVel
             SetSyncPanelVisible();
         }
 
-        private void UserControl1_Resize(object sender, EventArgs e)
+        private void AlteRo_Resize(object sender, EventArgs e)
         {
             panelSyncStatus.Left = this.Width - (panelSyncStatus.Width + 20);
             tabPrimary.Size = this.Size;
