@@ -234,8 +234,8 @@ namespace CompareField
         {
             // With Width 350 and a panel width of 82, half is 175 and half2 is 41. The panel
             // starts at 134, both boxes are 130 wide, and the right box starts at 216.
-            int half = Convert.ToInt32(this.Width / 2);
-            int half2 = Convert.ToInt32(panel1.Width / 2);
+            int half = this.Width / 2;
+            int half2 = panel1.Width / 2;
             int newLeft = half - half2;
             panel1.Left = newLeft;
             txtLeft.Width = half - half2 - 4;
@@ -256,7 +256,7 @@ namespace CompareField
             // second click 300 ms later takes the else branch. clickTime is shared by both arrows,
             // so the second click counts only on the arrow that took the first: a left click
             // followed quickly by a right click is a single click on the right.
-            if (((TimeSpan)d.Subtract(clickTime)).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime || direction != Direction.Left)
+            if (d.Subtract(clickTime).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime || direction != Direction.Left)
             {
 
                 // The right text is copied in only while the left box still holds one of the
@@ -404,7 +404,7 @@ namespace CompareField
 
 
 
-            if (((TimeSpan)d.Subtract(clickTime)).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime || direction != Direction.Right)
+            if (d.Subtract(clickTime).Ticks / System.TimeSpan.TicksPerMillisecond > System.Windows.Forms.SystemInformation.DoubleClickTime || direction != Direction.Right)
             {
                 // Mirrors the left arrow. The left text is copied in only while the right box
                 // still holds an original value, so a typed value survives.

@@ -120,8 +120,8 @@ namespace QBConnection
                     {
                         CreateMsgSetRequest = gQBSessionManager.CreateMsgSetRequest(
                                                                 QB_COUNTRY,
-                                                                (short)QBXML_MAJORVERSION,
-                                                                (short)QBXML_MINORVERSION);
+                                                                QBXML_MAJORVERSION,
+                                                                QBXML_MINORVERSION);
                     }
                     else
                     {
@@ -129,15 +129,15 @@ namespace QBConnection
                         {
                             CreateMsgSetRequest = gQBSessionManager.CreateMsgSetRequest(
                                                                     "UK",
-                                                                    (short)QBXML_MAJORVERSION,
-                                                                    (short)QBXML_MINORVERSION);
+                                                                    QBXML_MAJORVERSION,
+                                                                    QBXML_MINORVERSION);
                         }
                         else
                         {
                             CreateMsgSetRequest = gQBSessionManager.CreateMsgSetRequest(
                                                                     "CA",
-                                                                    (short)QBXML_MAJORVERSION,
-                                                                    (short)QBXML_MINORVERSION);
+                                                                    QBXML_MAJORVERSION,
+                                                                    QBXML_MINORVERSION);
                         }
                     }
                 }
@@ -164,7 +164,7 @@ namespace QBConnection
                 {
                     try
                     {
-                        CreateMsgSetResponse = (IMsgSetResponse)gQBSessionManager.DoRequests(RequestSet);
+                        CreateMsgSetResponse = gQBSessionManager.DoRequests(RequestSet);
                     }
                     catch (Exception ex)
                     {
@@ -194,7 +194,7 @@ namespace QBConnection
                 {
                     try
                     {
-                        CreateMsgSetResponse = (IMsgSetResponse)gQBSessionManager.DoRequests(RequestSet);
+                        CreateMsgSetResponse = gQBSessionManager.DoRequests(RequestSet);
                     }
                     catch (Exception ex)
                     {
@@ -284,8 +284,7 @@ namespace QBConnection
         /// </summary>
         public static bool IsQBOnlineMode()
         {
-            bool bReturn = false;
-            return bReturn;
+            return false;
         }
 
         public static bool OpenQBSession()
@@ -448,11 +447,11 @@ namespace QBConnection
             string strVersion = string.Empty;
             try
             {
-                double dblLatestVersion = (double)1.0;
+                double dblLatestVersion = 1.0;
                 double dblControlVersion = 0.0;
                 IMsgSetRequest msgSetRequest;
                 if ((gbIsCanadian == false) && (gbIsUKInstance == false))
-                    msgSetRequest = (IMsgSetRequest)SessionManager.CreateMsgSetRequest(
+                    msgSetRequest = SessionManager.CreateMsgSetRequest(
                                                             QB_COUNTRY,
                                                             1,
                                                             0);
@@ -460,14 +459,14 @@ namespace QBConnection
                 {
                     if (gbIsUKInstance)
                     {
-                        msgSetRequest = (IMsgSetRequest)SessionManager.CreateMsgSetRequest(
+                        msgSetRequest = SessionManager.CreateMsgSetRequest(
                                                                "UK",
                                                                2,
                                                                0);
                     }
                     else
                     {
-                        msgSetRequest = (IMsgSetRequest)SessionManager.CreateMsgSetRequest(
+                        msgSetRequest = SessionManager.CreateMsgSetRequest(
                                                                "CA",
                                                                2,
                                                                0);
@@ -475,19 +474,19 @@ namespace QBConnection
                 }
 
                 msgSetRequest.AppendHostQueryRq();
-                IMsgSetResponse msgSetResponse = (IMsgSetResponse)SessionManager.DoRequests(msgSetRequest);
-                IResponse response = (IResponse)msgSetResponse.ResponseList.GetAt(0);
+                IMsgSetResponse msgSetResponse = SessionManager.DoRequests(msgSetRequest);
+                IResponse response = msgSetResponse.ResponseList.GetAt(0);
                 IHostRet hostRetType = (IHostRet)response.Detail;
-                IBSTRList strList = (IBSTRList)hostRetType.SupportedQBXMLVersionList;
+                IBSTRList strList = hostRetType.SupportedQBXMLVersionList;
                 for (int i = 0; i <= strList.Count - 1; i++)
                 {
                     // Entries are stripped to digits and periods before comparing, so "CA3.0"
                     // competes as 3.0.
-                    dblLatestVersion = Convert.ToDouble(StripVersion(strList.GetAt(i).ToString()));
+                    dblLatestVersion = Convert.ToDouble(StripVersion(strList.GetAt(i)));
                     if (dblLatestVersion > dblControlVersion)
                     {
                         dblControlVersion = dblLatestVersion;
-                        strVersion = StripVersion(strList.GetAt(i).ToString());
+                        strVersion = StripVersion(strList.GetAt(i));
                     }
                 }
                 if (string.IsNullOrEmpty(strVersion) == false)
@@ -579,7 +578,7 @@ namespace QBConnection
             char[] sCharArray = str.ToCharArray();
             try
             {
-                double dblTest = System.Convert.ToDouble(str);
+                System.Convert.ToDouble(str);
             }
             catch
             {
@@ -1539,7 +1538,7 @@ namespace QBConnection
                 field.SetEmpty();
             else
             {
-                int QBMaxLen = System.Convert.ToInt32(field.GetMaxLength());
+                int QBMaxLen = field.GetMaxLength();
                 field.SetValue(sValue.Substring(0, Math.Min(QBMaxLen, sValue.Length)));
             }
         }

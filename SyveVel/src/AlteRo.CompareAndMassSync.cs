@@ -156,12 +156,10 @@ namespace SyveVel
 			// not wait for it.
 			if (this.InvokeRequired)
 			{
-				MethodInvoker lambda = null;
-				if (lambda == null) lambda = new MethodInvoker(() =>
+				this.BeginInvoke(new MethodInvoker(() =>
 				{
 					MassUpdateARandTxns();
-				});
-				this.BeginInvoke(lambda);
+				}));
 			}
 			else
 			{
@@ -325,12 +323,10 @@ namespace SyveVel
 		{
 			if (this.InvokeRequired)
 			{
-				MethodInvoker lambda = null;
-				if (lambda == null) lambda = new MethodInvoker(() =>
+				this.BeginInvoke(new MethodInvoker(() =>
 				{
 					CompareContact(sAccNo);
-				});
-				this.BeginInvoke(lambda);
+				}));
 			}
 			else
 			{
@@ -666,8 +662,7 @@ namespace SyveVel
 
 		private bool AttemptAutoSync(HybridDictionary dictGM)
 		{
-			bool bReturn = false;
-			return bReturn;
+			return false;
 		}
 
 		/// <summary>

@@ -336,8 +336,8 @@ namespace SyveVel
             panelNoQB.Top = 0;
             // Centres the message label in the panel. Integer division rounds down, so an odd size
             // sits one pixel toward the top or left.
-            lblNoCanWorkie.Top = Convert.ToInt32(panelNoQB.Height / 2) - Convert.ToInt32(lblNoCanWorkie.Height / 2);
-            lblNoCanWorkie.Left = Convert.ToInt32(panelNoQB.Width / 2) - Convert.ToInt32(lblNoCanWorkie.Width / 2);
+            lblNoCanWorkie.Top = panelNoQB.Height / 2 - lblNoCanWorkie.Height / 2;
+            lblNoCanWorkie.Left = panelNoQB.Width / 2 - lblNoCanWorkie.Width / 2;
             SetSyncPanelVisible();
             this.tabPrimary.Refresh();
         }
