@@ -552,7 +552,7 @@ namespace SyveVel
 								setStandardFieldVal(cmpAltPhone, hdGM["PHONE2"].ToString(), dictQB["ALTPHONE"].ToString(), sC1RecID, this.sCurrentQBID, dictQB["EDITSEQUENCE"].ToString(), this.bCurrentIsCustomer);
 								setStandardFieldVal(cmpPhone, hdGM["PHONE1"].ToString(), dictQB["PHONE"].ToString(), sC1RecID, this.sCurrentQBID, dictQB["EDITSEQUENCE"].ToString(), this.bCurrentIsCustomer);
 								setStandardFieldVal(cmpFax, hdGM["FAX"].ToString(), dictQB["FAX"].ToString(), sC1RecID, this.sCurrentQBID, dictQB["EDITSEQUENCE"].ToString(), this.bCurrentIsCustomer);
-								tabChanged(1);
+								tabChanged(TAB_PAGES_METHOD.COMPARE_CONTACTS);
 
 								// Balances and transaction lines are fetched through the
 								// delegate's BeginInvoke on a pool thread. The compare panel is
